@@ -49,6 +49,7 @@ public class GameManager : MonoBehaviour {
 		// Assigned in Awake so other scripts can use it from their Start; a second GameManager
 		// would overwrite it.
 		manager = this;
+		Time.timeScale = 1;
 	}
 	void Start () {
 
@@ -57,6 +58,27 @@ public class GameManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		// Only a match (a scene with spawn points) pauses. Pause opens the pause menu and stops
+		// time; Pause again closes it, unless the command list is open.
+		if (spawnPoints.Length == 0) {
+			return;
+		}
+		for (int i = 1; i <= 4; i++) {
+			if (Input.GetButtonDown("Pause_P" + i)) {
+				if (!pauseScreen.gameObject.activeSelf) {
+					pauseScreen.gameObject.SetActive(true);
+					Time.timeScale = 0;
+					contButton.Select();
+				} else if (!commandListSpash.gameObject.activeSelf) {
+					resume();
+				}
+				break;
+			}
+		}
+	}
+
+	public void resume() {
+		pauseScreen.gameObject.SetActive(false);
+		Time.timeScale = 1;
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Persistent setup object. numSelectable counts joined slots and numPlayers counts slots that have
