@@ -35,6 +35,7 @@ namespace UnityEngine {
 		internal static AsyncOperation pending;
 		internal static bool building;
 		static string guiClick;
+		static float lastVertical;
 		static int frame;
 		static List<Routine> routines = new List<Routine>();
 		static List<Contact> contacts = new List<Contact>();
@@ -159,6 +160,7 @@ namespace UnityEngine {
 			Input.keys = nextKeys;
 			nextDown = new HashSet<string>();
 			nextKeys = new HashSet<string>();
+			Navigate();
 			foreach (MonoBehaviour mb in Running(false)) {
 				if (!mb.started) {
 					mb.started = true;
@@ -181,6 +183,19 @@ namespace UnityEngine {
 			Broadcast("OnGUI");
 			guiClick = null;
 			EndOfFrame();
+		}
+
+		/// <summary>
+		/// The event system moves the selection along its explicit navigation when the stick
+		/// is pushed.
+		/// </summary>
+		static void Navigate() {
+			float vertical = Input.GetAxis("Vertical_P1");
+			if (vertical != lastVertical && selected != null) {
+				Selectable next = vertical == 1 ? selected.selectOnUp : vertical == -1 ? selected.selectOnDown : null;
+				next?.Select();
+			}
+			lastVertical = vertical;
 		}
 
 		public static bool GuiButton(string text) {

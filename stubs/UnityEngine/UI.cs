@@ -24,7 +24,14 @@ namespace UnityEngine.Events {
 namespace UnityEngine.UI {
 	using UnityEngine.Events;
 
+	/// <summary>
+	/// selectOnUp and selectOnDown are the explicit navigation that the event system follows
+	/// when player 1's stick is pushed up or down.
+	/// </summary>
 	public class Selectable : Behaviour {
+		public Selectable selectOnUp;
+		public Selectable selectOnDown;
+
 		public void Select() {
 			Host.selected = this;
 		}
