@@ -69,8 +69,6 @@ public class AudioManager : MonoBehaviour
     }
     public void playMusic()
     {
-        currentMusic.Play();
-        // The old current track is played before the new one is chosen for the loaded scene.
         if(Application.loadedLevelName == "Practice")
             currentMusic = practiceMusic;
         if(Application.loadedLevelName == "Factory_final")

@@ -114,7 +114,7 @@ public class Options : MonoBehaviour {
 		else if(buttonState == 2)
 		{
 			audioButton.GetComponent<Button>().Select();
-			right.enabled = false;
+			right.enabled = true;
 			left.enabled = true;
 		}
 		

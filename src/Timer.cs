@@ -39,6 +39,7 @@ public class Timer : MonoBehaviour {
     {
         gameOver.enabled = false;
         nearlyOver.enabled = false;
+        source = GetComponent<AudioSource>();
         StartCoroutine(wait());
 	}
     void OnLevelWasLoaded(int level)
@@ -116,6 +117,11 @@ public class Timer : MonoBehaviour {
 				}
                 timerText.enabled = false;
                 nearlyOver.text = seconds.ToString("f0");
+                // The alarm plays once, when the warning first shows.
+                if (!nearlyOver.enabled)
+                {
+                    source.PlayOneShot(alarm);
+                }
                 nearlyOver.enabled = true;
                 clockUI.transform.Rotate(0f, 0f, 175 * Time.deltaTime);
                 for (int j = 0; j < controller.numPlayers; j++)
