@@ -22,10 +22,10 @@ public static class Program {
 	}
 
 	/// <summary>
-	/// Runs one command; false once the game or the command quits.
+	/// Runs one command (a # starts a comment); false once the game or the command quits.
 	/// </summary>
 	public static bool Run(string line) {
-		string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		string[] words = line.Split('#')[0].Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		string argument = words.Length > 1 ? words[1] : "";
 		switch (words.Length == 0 ? "" : words[0]) {
 		case "": return true;

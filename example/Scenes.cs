@@ -133,7 +133,8 @@ public static class Scenes {
 	static void MainMenu() {
 		GameObject game = Obj("GameController");
 		GameController controller = Add<GameController>(game);
-		GameSetup setup = Add<GameSetup>(game);
+		// Not filled: characterSelect registers the ready splash, and Start makes the arrays.
+		GameSetup setup = game.AddComponent<GameSetup>();
 		controller.scrap = Obj("Scrap");
 		controller.scrap.AddComponent<Collider2D>();
 		Host.Prefab(controller.scrap);
@@ -432,6 +433,7 @@ public static class Scenes {
 		GameObject root = Obj("Results");
 		scoringScript score = Add<scoringScript>(root);
 		score.resultsCanvas = new[] { Obj("ffaCanvas", root, false), Obj("teamCanvas", root, false) };
+		Array.ForEach(score.resultsCanvas, canvas => canvas.AddComponent<Canvas>());
 		score.playerPic = new Image[4];
 		score.playerPlaceImage = new Image[4];
 		score.playerNumText = new Text[4];

@@ -48,10 +48,7 @@ namespace UnityEngine {
 		/// scene 0 on a fresh engine.
 		/// </summary>
 		public static void Start(string[] buildList, Action<int> sceneBuilder) {
-			foreach (GameObject go in objects) {
-				go.destroyed = true;
-			}
-			objects.Clear();
+			objects.ToList().ForEach(Kill);
 			routines.Clear();
 			contacts.Clear();
 			hits.Clear();
