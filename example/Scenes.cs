@@ -127,8 +127,8 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// Title screen, with the persistent game object (GameController, GameSetup, the characters)
-	/// and the audio manager.
+	/// Title screen, with the persistent game object (GameController, GameSetup, the characters),
+	/// the audio manager and the UI's event system, marked to stay.
 	/// </summary>
 	static void MainMenu() {
 		GameObject game = Obj("GameController");
@@ -144,13 +144,13 @@ public static class Scenes {
 		AudioManager manager = Add<AudioManager>(audio);
 		manager.menuMusic = Source("menu", audio);
 		Add<ChangeMusic>(audio).menuMusic = manager.menuMusic.clip;
-		Add<DontDestroy>(audio);
 		manager.efxSource = Source("effect", Obj("efxSource", audio));
 		manager.factoryMusic = Source("factory", Obj("factoryMusic", audio));
 		manager.conveyerMusic = Source("conveyer", Obj("conveyerMusic", audio));
 		manager.practiceMusic = Source("practice", Obj("practiceMusic", audio));
 		manager.creditsMusic = Source("credits", Obj("creditsMusic", audio));
 
+		Add<DontDestroy>(Obj("EventSystem"));
 		Title_screen title = Add<Title_screen>(Obj("TitleScreen"));
 		AudioClip select = new AudioClip { name = "select" };
 		Button start = Button("startButton", title.gameObject, title.start);
@@ -159,13 +159,14 @@ public static class Scenes {
 	}
 
 	/// <summary>
-	/// A player prefab: PlayController on the root, the hill marker, the glow (last child, flipped),
-	/// a lightning bolt and particles.
+	/// A player prefab (scaled 2): PlayController on the root, the hill marker, a lightning bolt,
+	/// particles and the glow (last child, flipped).
 	/// </summary>
 	static GameSetup.Character Character(string name) {
 		GameObject player = Obj(name);
 		player.tag = "Player";
 		player.layer = 9;
+		player.transform.localScale = new Vector3(2, 2, 1);
 		player.AddComponent<Collider2D>();
 		PlayController playcon = Add<PlayController>(player);
 		playcon.KOH = Obj("KOH", player, false);

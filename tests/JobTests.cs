@@ -19,21 +19,27 @@ public class JobTests {
 	public void MainMenuWheel() {
 		Play.Menu();
 		Main_menu wheel = Play.Get<Main_menu>("MainMenuCanvas");
-		Play.Do("hold Horizontal_P1 1", "wait 0.05");
-		Assert.True(wheel.spinCog);
-		Play.Do("submit", "hold Horizontal_P1 0", "wait 0.3");
-		Assert.False(Play.Active("GameModeCanvas"));
+		Play.Stick("Horizontal_P1", 1);
 		Assert.Equal("quitButton", Host.selected.name);
 		Assert.False(wheel.right.enabled);
-		Assert.Equal(Color.white, wheel.Quit.color);
+		Assert.Equal(Color.clear, wheel.Play.color);
+		Play.Do("hold Horizontal_P1 -1", "wait 0.05");
+		Assert.True(wheel.spinCog);
+		Play.Do("submit", "hold Horizontal_P1 0", "wait 0.3");
+		Assert.False(Host.quit);
+		Assert.Equal(Color.white, wheel.Play.color);
+		Assert.Equal(Color.clear, wheel.Quit.color);
 		Play.Do("submit");
+		Assert.True(Play.Active("GameModeCanvas"));
+		Play.Do("key escape");
 		Assert.True(Host.quit);
 	}
 
 	[Fact]
 	public void GameModeWheel() {
 		Play.Menu();
-		Play.Do("submit", "wait 0.1");
+		Host.Submit();
+		Assert.Equal("vsButton", Host.selected.name);
 		Play.Stick("Horizontal_P1", -1);
 		Assert.Equal("Practice combos", Play.Get<Game_mode>("GameModeCanvas").modeDescription.text);
 		Play.Do("submit");
@@ -157,6 +163,7 @@ public class JobTests {
 		Assert.False(Play.Active("loadedText"));
 		Play.Do("wait 3");
 		Assert.True(Play.Active("loadedText"));
+		Assert.StartsWith("tipImages", Play.Get<Image>("tip").sprite.name);
 		Assert.Equal("LevelSelect", Application.loadedLevelName);
 		Play.Do("press Jump_P1");
 		Assert.Equal("converyerBelt", Application.loadedLevelName);
@@ -167,9 +174,8 @@ public class JobTests {
 		Play.Match(false, 4, 0, 0, 0, 1);
 		GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 		Assert.Equal(new[] { "P1", "P2", "P3" }, players.Select(p => p.name));
-		PlayController third = players[2].GetComponent<PlayController>();
-		Assert.Equal(2, third.playerInt);
-		Assert.Equal(0, third.team);
+		Assert.Equal(new[] { 0, 1, 2 }, players.Select(p => p.GetComponent<PlayController>().playerInt));
+		Assert.Equal(new[] { 0, 1, 0 }, players.Select(p => p.GetComponent<PlayController>().team));
 		Assert.Equal(Host.Find("spawn3").transform.position.x, players[2].transform.position.x);
 		Assert.Equal(3, Play.Controller.PlayersAlive);
 		Assert.True(Play.Active("canvas3P"));
@@ -263,7 +269,8 @@ public class JobTests {
 		Assert.All(seeds, seed => Assert.InRange(seed, 0, 500));
 		Assert.Equal(4, seeds.Distinct().Count());
 		Transform sparks = Host.Find("Sparks").transform;
-		Assert.Equal(-1, sparks.localScale.x);
+		Assert.Equal(-0.5f, sparks.localScale.x);
+		Assert.NotEqual(0, sparks.localPosition.x);
 		Assert.InRange(sparks.localPosition.y, -0.5f, 0.5f);
 		Play.Do("touch Sparks ExitZone", "leave Sparks ExitZone");
 		Assert.Null(sparks.GetComponent<Collider>());
@@ -313,6 +320,7 @@ public class JobTests {
 		Assert.Contains("Rank=1st, Score=500, KOs=1, Deaths=0", UnityAnalytics.events[1]);
 		Play.Do("press Jump_P3");
 		Assert.Equal("CharSelect_menu", Application.loadedLevelName);
+		Assert.Equal(0, Play.Controller.deaths[0]);
 	}
 
 	[Fact]
@@ -324,12 +332,14 @@ public class JobTests {
 		Assert.Equal(new[] { "menu", "select" }, Play.Playing());
 		Play.Match(false, 4);
 		Assert.Same(AudioManager.instance, Play.Get<AudioManager>("AudioManager"));
+		Assert.NotNull(Host.Find("EventSystem"));
 		Assert.Equal(new[] { "factory" }, Play.Playing());
 		AudioClip super = new AudioClip { name = "super" };
 		AudioManager.instance.PlaySuperSound(super);
 		Assert.Same(super, AudioManager.instance.efxSource.playing);
 		AudioManager.instance.RandomizeSfx(super, super);
 		Assert.InRange(AudioManager.instance.efxSource.pitch, 0.95f, 1.05f);
+		Assert.NotEqual(1, AudioManager.instance.efxSource.pitch);
 		Play.Hits("P1", 4);
 		Play.Do("wait 2.1");
 		Assert.Equal(new[] { "menu", "super" }, Play.Playing());
