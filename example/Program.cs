@@ -90,6 +90,9 @@ public static class Program {
 	/// </summary>
 	static void Show() {
 		Console.WriteLine("scene " + Host.level + " " + Application.loadedLevelName + ", time " + Time.time.ToString("0.00") + ", selected " + (Host.selected == null ? "nothing" : Host.selected.name));
+		Console.WriteLine("screen " + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full" : "") + ", quality " + QualitySettings.GetQualityLevel() + ", volume " + AudioListener.volume + ", time scale " + Time.timeScale);
+		GameController match = GameController.controller;
+		Console.WriteLine("match: mode " + match.Mode + ", players " + match.numPlayers + ", lives " + match.numLives + ", minutes " + match.timeMinutes + (match.teams ? ", teams" : "") + (match.bots ? ", bots" : "") + ", alive " + match.PlayersAlive + ", deaths " + string.Join(" ", match.deaths) + ", king points " + string.Join(" ", match.kingPoints) + ", scrap " + Host.Objects().Count(go => go.name.StartsWith("Scrap")));
 		foreach (GameObject go in Host.Objects().Where(go => go.activeInHierarchy)) {
 			foreach (string shown in Describe(go)) {
 				Console.WriteLine("  " + go.name + ": " + shown);
@@ -106,11 +109,11 @@ public static class Program {
 		}
 		Text text = go.GetComponent<Text>();
 		if (text != null && text.enabled && text.text != "") {
-			yield return "\"" + text.text + "\"" + (!text.color.Equals(Color.white) ? " " + text.color : "");
+			yield return "\"" + text.text + "\"" + (!text.color.Equals(Color.white) ? " " + text.color : "") + (go.transform.position.y != 0 ? " at y " + go.transform.position.y.ToString("0") : "");
 		}
 		Image image = go.GetComponent<Image>();
-		if (image != null && image.enabled && (!image.color.Equals(Color.white) || image.sprite != null)) {
-			yield return "image " + (image.sprite == null ? "" : image.sprite.name + " ") + image.color;
+		if (image != null && image.enabled) {
+			yield return "image" + (image.sprite == null ? "" : " " + image.sprite.name) + (!image.color.Equals(Color.white) ? " " + image.color : "");
 		}
 		Scrollbar bar = go.GetComponent<Scrollbar>();
 		if (bar != null) {
@@ -130,6 +133,9 @@ public static class Program {
 		}
 		foreach (AudioSource source in new[] { go.GetComponent<AudioSource>() }.Where(s => s != null && s.isPlaying)) {
 			yield return "playing " + source.playing;
+		}
+		if (go.transform.parent != null && go.transform.parent.GetComponent<KingOfTheHill>() != null) {
+			yield return "hill platform";
 		}
 		PlayController player = go.GetComponent<PlayController>();
 		if (player != null) {
