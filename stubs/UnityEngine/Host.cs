@@ -22,14 +22,14 @@ namespace UnityEngine {
 			public bool touching;
 		}
 
-		public static string[] scenes = new string[0];
+		internal static string[] scenes = new string[0];
 		static Action<int> builder;
 		public static int level = -1;
 		public static bool quit;
 		public static Selectable selected;
 		public static List<string> errors = new List<string>();
 		public static List<string> labels = new List<string>();
-		public static List<GameObject> built = new List<GameObject>();
+		static List<GameObject> built = new List<GameObject>();
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> destroyQueue = new List<Object>();
 		internal static AsyncOperation pending;
@@ -275,7 +275,7 @@ namespace UnityEngine {
 		/// Calls the message's method if the component has one; an exception is logged and the
 		/// frame goes on, as in the engine.
 		/// </summary>
-		public static void Send(Component c, string message, params object[] args) {
+		internal static void Send(Component c, string message, params object[] args) {
 			Type type = c.GetType();
 			if (!methods.TryGetValue((type, message), out MethodInfo method)) {
 				method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

@@ -136,19 +136,17 @@ namespace UnityEngine {
 		/// Sends Awake (first time), OnEnable and OnDisable to the objects whose state changes.
 		/// </summary>
 		public void SetActive(bool value) {
-			bool was = activeInHierarchy;
+			List<GameObject> was = Subtree().Where(g => g.activeInHierarchy).ToList();
 			active = value;
-			if (Host.building || was == activeInHierarchy) {
+			if (Host.building || (was.Count > 0) == activeInHierarchy) {
 				return;
 			}
 			if (value) {
 				Host.Activate(this);
 			} else {
-				foreach (GameObject go in Subtree().Where(g => g.active)) {
-					foreach (Behaviour b in go.components.OfType<Behaviour>().ToList()) {
-						if (b.awake && b.enabled) {
-							Host.Send(b, "OnDisable");
-						}
+				foreach (Behaviour b in was.SelectMany(go => go.components.OfType<Behaviour>().ToList())) {
+					if (b.awake && b.enabled) {
+						Host.Send(b, "OnDisable");
 					}
 				}
 			}

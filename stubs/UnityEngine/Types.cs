@@ -96,10 +96,6 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random generator = new System.Random();
 
-		public static void InitState(int seed) {
-			generator = new System.Random(seed);
-		}
-
 		/// <summary>
 		/// The upper bound is excluded.
 		/// </summary>
@@ -143,10 +139,6 @@ namespace UnityEngine {
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) {
 			return new Vector2(a.x + b.x, a.y + b.y);
-		}
-
-		public override string ToString() {
-			return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")";
 		}
 	}
 
@@ -214,7 +206,6 @@ namespace UnityEngine {
 	}
 
 	public struct Color32 {
-		public byte r, g, b, a;
 	}
 
 	public struct Rect {
