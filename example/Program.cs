@@ -131,7 +131,8 @@ public static class Program {
 		if (light != null && !light.color.Equals(Color.white)) {
 			yield return "light " + light.color + " x" + light.intensity;
 		}
-		foreach (AudioSource source in new[] { go.GetComponent<AudioSource>() }.Where(s => s != null && s.isPlaying)) {
+		AudioSource source = go.GetComponent<AudioSource>();
+		if (source != null && source.isPlaying) {
 			yield return "playing " + source.playing;
 		}
 		if (go.transform.parent != null && go.transform.parent.GetComponent<KingOfTheHill>() != null) {
