@@ -159,10 +159,8 @@ namespace UnityEngine {
 			nextKeys = new HashSet<string>();
 			Navigate();
 			foreach (MonoBehaviour mb in Running(false)) {
-				if (!mb.started) {
-					mb.started = true;
-					Send(mb, "Start");
-				}
+				mb.started = true;
+				Send(mb, "Start");
 			}
 			if (Time.timeScale != 0) {
 				Broadcast("FixedUpdate");
@@ -200,17 +198,18 @@ namespace UnityEngine {
 			return text == guiClick;
 		}
 
+		/// <summary>
+		/// Enabled, awake behaviours of active objects; each is checked just before it is
+		/// reached, so one that an earlier script disables gets no message.
+		/// </summary>
 		static IEnumerable<MonoBehaviour> Running(bool started) {
-			return objects.ToList().Where(go => go.activeInHierarchy)
-				.SelectMany(go => go.components.OfType<MonoBehaviour>().ToList())
-				.Where(mb => mb.enabled && mb.awake && mb.started == started);
+			return objects.ToList().SelectMany(go => go.components.OfType<MonoBehaviour>().ToList())
+				.Where(mb => mb.enabled && mb.awake && mb.started == started && mb.gameObject.activeInHierarchy);
 		}
 
 		static void Broadcast(string message) {
 			foreach (MonoBehaviour mb in Running(true)) {
-				if (mb.enabled && mb.gameObject.activeInHierarchy) {
-					Send(mb, message);
-				}
+				Send(mb, message);
 			}
 		}
 
