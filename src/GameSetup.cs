@@ -153,7 +153,7 @@ public class GameSetup : MonoBehaviour {
 
 	private void charReady() {
 		// Bots go to level select whatever the count. Practice without bots loads its own scene.
-		if (numPlayers > 1 && !controller.bots) {
+		if (numPlayers > 1 && !controller.bots && controller.Mode != "Practice" ) {
 			controller.numPlayers = numPlayers;
 			Application.LoadLevelAsync("LevelSelect");
 			readySplash.SetActive(false);

@@ -57,6 +57,10 @@ public class RuleTests {
 		Play.Do("press Pause_P2");
 		Assert.Equal("LevelSelect", Application.loadedLevelName);
 		Assert.Equal(2, Play.Controller.numPlayers);
+		Play.Mode(0);
+		Play.Do("press Pause_P1", "press Pause_P2", "press Jump_P1", "press Jump_P2", "wait 0.1", "press Pause_P1");
+		Assert.Equal("Practice", Application.loadedLevelName);
+		Assert.True(Play.Active("P2"));
 	}
 
 	[Fact]
