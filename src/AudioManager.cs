@@ -117,7 +117,7 @@ public class AudioManager : MonoBehaviour
                 // it is not already playing.
                 if (currentMusic != menuMusic)
                 {
-                    currentMusic = menuMusic;
+                    switchMusic(menuMusic);
                 }
                 if(!currentMusic.isPlaying)
                 {

@@ -104,8 +104,8 @@ public class RuleTests {
 		Scenes.Start();
 		Play.Do("wait 0.05");
 		AudioManager audio = AudioManager.instance;
-		string[] scenes = { "Factory_final", "converyerBelt", "Practice", "Credits", "ScoreScreen", "Practice", "menu", "LevelSelect" };
-		string[] tracks = { "factory", "conveyer", "practice", "credits", "menu", "practice", "menu", "menu" };
+		string[] scenes = { "Factory_final", "converyerBelt", "Practice", "Credits", "ScoreScreen", "Practice", "menu", "LevelSelect", "Factory_final", "CharSelect_menu" };
+		string[] tracks = { "factory", "conveyer", "practice", "credits", "menu", "practice", "menu", "menu", "factory", "menu" };
 		for (int i = 0; i < scenes.Length; i++) {
 			audio.changeMusic(scenes[i]);
 			Assert.Equal(new[] { tracks[i] }, Play.Playing());
