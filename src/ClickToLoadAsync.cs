@@ -98,10 +98,10 @@ public class ClickToLoadAsync : MonoBehaviour {
 			// Only full deflection of exactly 1 or -1 steps the selection.
 			if (horizontal == -1) {
 				StopCoroutine("changeState");
-				StartCoroutine(changeState(buttonState + bar.numberOfSteps - 1));
+				StartCoroutine("changeState", buttonState + bar.numberOfSteps - 1);
 			} else if (horizontal == 1) {
 				StopCoroutine("changeState");
-				StartCoroutine(changeState(buttonState + 1));			
+				StartCoroutine("changeState", buttonState + 1);			
 			}
 		}
 		//once the loading is complete, stop the cog

@@ -78,24 +78,24 @@ public class SingleSettings : MonoBehaviour {
             if(h == -1)
             {
                 StopCoroutine("changeState");
-                StartCoroutine(changeState(menus[currentList].buttonState + (menus[currentList].bar.numberOfSteps -1)));
+                StartCoroutine("changeState", menus[currentList].buttonState + (menus[currentList].bar.numberOfSteps -1));
             }
             else if(h == 1)
             {
                 StopCoroutine("changeState");
-                StartCoroutine(changeState(menus[currentList].buttonState + 1));
+                StartCoroutine("changeState", menus[currentList].buttonState + 1);
             }
                 
             float v = Input.GetAxis("Vertical_P" + i); 
             if(v == 1)
             {
                 StopCoroutine("changeList");
-                StartCoroutine(changeList(currentList+(length -1)));
+                StartCoroutine("changeList", currentList+(length -1));
             }   
             else if(v == -1)
             {
                 StopCoroutine("changeList");
-                StartCoroutine(changeList(currentList+1));
+                StartCoroutine("changeList", currentList+1);
             }                
         }           
     }

@@ -75,14 +75,14 @@ public class characterSelect : MonoBehaviour {
             {
                 speed = 0.005f;
                 StopCoroutine("updatePos");
-                StartCoroutine(updatePos(position + 1));
+                StartCoroutine("updatePos", position + 1);
             }
             
             else if (v == -1)
             {
                 speed = -0.005f;
                 StopCoroutine("updatePos");
-                StartCoroutine(updatePos(position + 3));
+                StartCoroutine("updatePos", position + 3);
             }
         }
     }

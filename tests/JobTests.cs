@@ -158,6 +158,10 @@ public class JobTests {
 		Assert.Contains("Current Scene: 4", Host.labels);
 		Play.Stick("Horizontal_P1", 1);
 		Assert.Equal("Conveyor belt", Host.selected.name);
+		// A long push steps once, on release.
+		Play.Do("hold Horizontal_P1 1", "wait 0.3", "hold Horizontal_P1 0", "wait 0.3");
+		Assert.Equal("Factory", Host.selected.name);
+		Play.Stick("Horizontal_P1", 1);
 		Play.Do("submit", "wait 0.5", "press Jump_P1");
 		Assert.True(Play.Active("loadingCog"));
 		Assert.False(Play.Active("loadedText"));

@@ -13,6 +13,7 @@ namespace UnityEngine {
 		class Routine {
 			public MonoBehaviour owner;
 			public IEnumerator body;
+			public string name;
 			public float wakeAt;
 			public int frame;
 		}
@@ -250,10 +251,14 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body) {
-			var r = new Routine { owner = owner, body = body };
+		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body, string name = null) {
+			var r = new Routine { owner = owner, body = body, name = name };
 			routines.Add(r);
 			Advance(r);
+		}
+
+		internal static void StopCoroutine(MonoBehaviour owner, string name) {
+			routines.RemoveAll(r => r.owner == owner && r.name == name);
 		}
 
 		static void Advance(Routine r) {

@@ -278,9 +278,19 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// Stops only coroutines that were started by this name; nothing here starts one by name.
+		/// Starts the coroutine method of that name with its one argument, as the one that
+		/// StopCoroutine(methodName) stops.
+		/// </summary>
+		public void StartCoroutine(string methodName, object value) {
+			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			Host.StartCoroutine(this, (IEnumerator)method.Invoke(this, new[] { value }), methodName);
+		}
+
+		/// <summary>
+		/// Stops only coroutines that were started by this name.
 		/// </summary>
 		public void StopCoroutine(string methodName) {
+			Host.StopCoroutine(this, methodName);
 		}
 
 		public static void print(object message) {
