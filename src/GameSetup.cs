@@ -75,7 +75,7 @@ public class GameSetup : MonoBehaviour {
 					charReady();
 				}
 				if (Input.GetButtonDown("B_P" + ( i + 1) ) ) {
-					numPlayers = i - 1;
+					numPlayers = i;
 					readySplash.SetActive(false);
 				}
 			}
@@ -83,7 +83,7 @@ public class GameSetup : MonoBehaviour {
 
 		}
 
-		// Back pressed by slot 0 sets numPlayers to -1 above, so it is clamped to 0 here.
+		// The count of picked players never goes below 0.
 		if (numPlayers <= 0) {
 			numPlayers = 0;
 		}

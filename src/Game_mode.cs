@@ -55,6 +55,8 @@ public class Game_mode : MonoBehaviour {
 		// Saved position of singleButton. posCheck tests for a point within 10 units of it on x
 		// and y.
 		originalRotation = singleButton.transform.position;
+		// The starting state's image is the one shown, so the first step fades it out.
+		Visible = buttonState == 0 ? imagePrac : (buttonState == 2 ? imageKOH : imageVS);
 
 		foreach (Transform child in transform) {
 			if (child.GetComponent<Animation>() != null) {

@@ -50,7 +50,7 @@ public class KingOfTheHill : MonoBehaviour {
 
 		yield return new WaitForSeconds (3);
 		int next = previous;
-		while (next == previous) {
+		while (next == previous || platform[next] == null) {
 			next = Random.Range(0, platform.Length);
 			yield return null;
 		}

@@ -53,7 +53,7 @@ public class MenuManager : MonoBehaviour {
     GameObject findCanvas(string canvasName)
     {
         for (int i = 0; i < menuCanvas.Length; i++)
-            if (menuCanvas[i].name == canvasName)
+            if (menuCanvas[i] != null && menuCanvas[i].name == canvasName)
             {
                 Debug.Log(menuCanvas[i]);
                 return menuCanvas[i];
