@@ -80,15 +80,15 @@ public class Graphics_menu : MonoBehaviour {
 			// Back closes any open sub-control and returns focus to its button. The flag clears 1
 			// s later.
 			if (Input.GetButtonDown ("B_P" + i)) {
-				if (buttonState == 1) {
+				if (buttonState == qualityState) {
 					buttonState = 0;
 					graphicsButton.Select ();
 				}
-				if (buttonState == 2) {
+				if (buttonState == fullscreenState) {
 					buttonState = 0;
 					fullScreenButton.Select ();
 				}
-				if (buttonState == 3) {
+				if (buttonState == resolutionState) {
 					buttonState = 0;
 					resolutionButton.Select ();
 				}
@@ -165,14 +165,14 @@ public class Graphics_menu : MonoBehaviour {
 		qualityLevel.gameObject.SetActive(true);
 		qualityLabel.gameObject.SetActive(true);
 		qualityLevel.Select ();
-		buttonState = 1;
+		buttonState = qualityState;
 	}
 
 	public void setFullScreen() {
 		enabled = true;
 		fullScreenMode.gameObject.SetActive(true);
 		fullScreenMode.Select ();
-		buttonState = 2;
+		buttonState = fullscreenState;
 	}
 
 	public void setResolution() {
@@ -180,7 +180,7 @@ public class Graphics_menu : MonoBehaviour {
 		resolutionLevel.gameObject.SetActive(true);
 		resolutionLabel.gameObject.SetActive(true);
 		resolutionLevel.Select ();
-		buttonState = 3;
+		buttonState = resolutionState;
 	}
 
 }

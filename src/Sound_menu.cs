@@ -40,11 +40,11 @@ public class Sound_menu : MonoBehaviour {
         // The master volume follows the background slider every frame.
         AudioListener.volume = volumeSetting.value;
 
-        if (buttonState == 1) {
+        if (buttonState == bgState) {
             volumeSetting.Select ();
         }
 
-        if (buttonState == 2) {
+        if (buttonState == sfxState) {
             sfxSetting.Select ();
         }
 
@@ -53,12 +53,12 @@ public class Sound_menu : MonoBehaviour {
         for (int i = 1; i <= 4; i++) {
             if (Input.GetButtonDown ("B_P"+i)) {
 
-                if (buttonState == 1) {
+                if (buttonState == bgState) {
                     buttonState = 0;
                     bgButton.Select ();
                 }
 
-                if (buttonState == 2) {
+                if (buttonState == sfxState) {
                     buttonState = 0;
                     sfxButton.Select ();
                 }
