@@ -10,7 +10,6 @@ public class characterSelect : MonoBehaviour {
     public string player;
     public bool selected;
     public bool playing;
-    private static System.Collections.Generic.Dictionary<string, int> ba;
     public GameObject closedPanel;
     private float stepSize;
     private Scrollbar bar;
