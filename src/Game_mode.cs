@@ -43,7 +43,7 @@ public class Game_mode : MonoBehaviour {
 	public GameObject singleOptions;
 	public Text modeDescription;
 
-	public Vector3 originalRotation;
+	public Vector3 originalPosition;
 	private bool scroll;
 	public GameObject topBorder;
 	public GameObject bottomBorder;
@@ -54,7 +54,7 @@ public class Game_mode : MonoBehaviour {
 
 		// Saved position of singleButton. posCheck tests for a point within 10 units of it on x
 		// and y.
-		originalRotation = singleButton.transform.position;
+		originalPosition = singleButton.transform.position;
 		// The starting state's image is the one shown, so the first step fades it out.
 		Visible = buttonState == 0 ? imagePrac : (buttonState == 2 ? imageKOH : imageVS);
 
@@ -100,7 +100,7 @@ public class Game_mode : MonoBehaviour {
 	}
 
 	bool posCheck(GameObject button) {
-		return ((button.transform.position.x < originalRotation.x + 10 && button.transform.position.x > originalRotation.x - 10) && (button.transform.position.y < originalRotation.y + 10 && button.transform.position.y > originalRotation.y - 10));
+		return ((button.transform.position.x < originalPosition.x + 10 && button.transform.position.x > originalPosition.x - 10) && (button.transform.position.y < originalPosition.y + 10 && button.transform.position.y > originalPosition.y - 10));
 	}
 
 	void buttonHandler() {

@@ -33,7 +33,7 @@ public class Main_menu : MonoBehaviour {
 	public Image right;
 	public bool spinCog;
 	private int direction;
-	public Vector3 originalRotation;
+	public Vector3 originalPosition;
 	public float buttonState;
     private bool scroll;
     public GameObject topBorder;
@@ -43,7 +43,7 @@ public class Main_menu : MonoBehaviour {
 	{
         controller = GameController.controller;
         menuManager = MenuManager.menuManager;
-		originalRotation = playButton.transform.position;
+		originalPosition = playButton.transform.position;
 
 		foreach (Transform child in this.transform)
 		{
@@ -108,10 +108,10 @@ public class Main_menu : MonoBehaviour {
 	/// </summary>
 	bool posCheck(GameObject button)
 	{
-		return (button.transform.position.x < originalRotation.x + 10 
-		        && button.transform.position.x > originalRotation.x - 10 
-		        && button.transform.position.y < originalRotation.y + 10 
-		        && button.transform.position.y > originalRotation.y - 10);
+		return (button.transform.position.x < originalPosition.x + 10 
+		        && button.transform.position.x > originalPosition.x - 10 
+		        && button.transform.position.y < originalPosition.y + 10 
+		        && button.transform.position.y > originalPosition.y - 10);
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ public class Options : MonoBehaviour {
     public GameObject controlsWindow;
     public GameObject audioWindow;
 
-    public Vector3 originalRotation;
+    public Vector3 originalPosition;
     private bool scroll;
     
     public GameObject topBorder;
@@ -51,7 +51,7 @@ public class Options : MonoBehaviour {
         controller = GameController.controller;
         menuManager = MenuManager.menuManager;
 
-        originalRotation = graphicsButton.transform.position;
+        originalPosition = graphicsButton.transform.position;
 
 		foreach (Transform child in this.transform)
 		{
@@ -89,10 +89,10 @@ public class Options : MonoBehaviour {
 
 	bool posCheck(GameObject button)
 	{
-		return (button.transform.position.x < originalRotation.x + 10 
-		        && button.transform.position.x > originalRotation.x - 10 
-		        && button.transform.position.y < originalRotation.y + 10 
-		        && button.transform.position.y > originalRotation.y - 10);
+		return (button.transform.position.x < originalPosition.x + 10 
+		        && button.transform.position.x > originalPosition.x - 10 
+		        && button.transform.position.y < originalPosition.y + 10 
+		        && button.transform.position.y > originalPosition.y - 10);
 	}
 
 	void buttonHandler()
